@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class test : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		// Logs the name of the selectable to this Button's left, as an error.
+		Debug.LogError(GetComponent<Button>().FindSelectableOnLeft().name);
+	}
+}
