@@ -250,7 +250,7 @@ public class csMainMenuManager : MonoBehaviour
 		isChangingChapter = true;
 		targetpos = (csGameSettings.m_CurrentSelectChapterIndex - 1) / 9f;
 
-		m_MoveLevelAudio.clip = m_MoveToLeftAudioClip;
+		m_MoveLevelAudio.clip = left ? m_MoveToLeftAudioClip : m_MoveToRightAudioClip;
 
 		m_MoveLevelAudio.Play();
 		m_WayPointImg.enabled = false;
