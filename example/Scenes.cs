@@ -233,7 +233,7 @@ public static class Scenes
         player.EndDistance = TrackLength;
         player.m_BaseMoveSpeed = 0.3f;
         player.m_TutorialTempSpeed = 0.3f;
-        player.m_SpeedConvertHP = 15;
+        player.m_SpeedConvertHP = 6;
         player.m_MovedByCurve = n > 1;
         player.m_MoveSpeedCurve = new AnimationCurve(new Keyframe(0, 0.1f), new Keyframe(0.5f, 0.3f), new Keyframe(1, 0));
 

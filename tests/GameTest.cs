@@ -92,4 +92,25 @@ public abstract class GameTest : IDisposable
     {
         get { return csGameManager.Instance.m_Player; }
     }
+
+    protected static csPanelInGame Panel
+    {
+        get { return csInGameUIManager.Instance.m_InGameUIScripts; }
+    }
+
+    /// <summary>
+    /// The player's hit points, which the game keeps private.
+    /// </summary>
+    protected static float HP
+    {
+        get { return (float)s_TotalHP.GetValue(Player); }
+        set { s_TotalHP.SetValue(Player, value); }
+    }
+
+    private static readonly System.Reflection.FieldInfo s_TotalHP = typeof(csPlayer).GetField("m_TotalHP", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+
+    protected static int Count(string text, string part)
+    {
+        return text.Split(part).Length - 1;
+    }
 }
