@@ -111,6 +111,8 @@ public class csGameManager : MonoBehaviour
 
         csFadeManager.Instance.FadeOut(1, delegate
         {
+            // Leaving from the pause panel, the menu must not keep the paused time scale.
+            Time.timeScale = 1;
             SceneManager.LoadScene("MainMenu");
         });
 

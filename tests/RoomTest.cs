@@ -191,13 +191,15 @@ public class RoomTest : GameTest
         Assert.InRange(before - HP, 40, 40.2f);
         Assert.Equal(1000, csUserData.m_ThisLevelTempScore);
         Assert.True(csInGameUIManager.Instance.m_BadlyBuff.enabled);
+        Do("wait 1");
+        Assert.Equal(roll, Player.transform.localEulerAngles.z, 2);
+        Do("wait 0.9");
+        Printed();
         float hp = HP;
         Player.GetHurt();
         Assert.Equal(hp, HP);
         Assert.DoesNotContain("Hurt", Printed());
-        Do("wait 1");
-        Assert.Equal(roll, Player.transform.localEulerAngles.z, 2);
-        Do("wait 1.1");
+        Do("wait 0.2");
         Assert.False(csInGameUIManager.Instance.m_BadlyBuff.enabled);
         Assert.False(Player.m_IsHurt);
     }
@@ -243,6 +245,7 @@ public class RoomTest : GameTest
 
         Do("wait 1", "back", "wait 0.5", "gaze Menu", "tap", "wait 1.1");
         Assert.Equal("MainMenu", Scene);
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
