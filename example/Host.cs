@@ -66,6 +66,9 @@ public class Host
             case "gaze":
                 Gaze(arg);
                 break;
+            case "look" when csGameManager.Instance == null:
+                Console.WriteLine("look works in a room");
+                break;
             case "look":
                 string[] angles = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
                 csGameManager.Instance.m_CenterAnchorT.localEulerAngles = new Vector3(Number(angles[1]), Number(angles[0]), 0);

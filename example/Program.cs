@@ -12,9 +12,16 @@ public static class Program
         string line;
         while ((line = Console.ReadLine()) != null)
         {
-            if (!host.Execute(line))
+            try
             {
-                return;
+                if (!host.Execute(line))
+                {
+                    return;
+                }
+            }
+            catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
+            {
+                Console.WriteLine("bad command: " + line);
             }
         }
         host.Execute("quit");

@@ -189,7 +189,9 @@ public static class Scenes
 
     private static Button PanelButton(string name, GameObject body)
     {
-        return ButtonObj(name, body.transform).GetComponent<Button>();
+        GameObject button = ButtonObj(name, body.transform);
+        Add<Text>(name + " Label", button.transform).text = name;
+        return button.GetComponent<Button>();
     }
 
     private static void BuildRoom(int n)
