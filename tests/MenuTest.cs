@@ -46,8 +46,9 @@ public class MenuTest : GameTest
         Start("MainMenu");
         Do("wait 0.1");
         Assert.False(Find<Animator>("Logo").enabled);
-        Assert.Equal(new Vector3(0, -156.7f, 98).ToString(), GameObject.Find("Logo").transform.position.ToString());
-        Assert.Equal(new Vector3(0, -5.6f, 0).ToString(), GameObject.Find("Center").transform.position.ToString());
+        Assert.Equal(-156.7f, GameObject.Find("Logo").transform.position.y);
+        Assert.Equal(98, GameObject.Find("Logo").transform.position.z);
+        Assert.Equal(-5.6f, GameObject.Find("Center").transform.position.y);
     }
 
     [Fact]

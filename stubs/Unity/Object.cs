@@ -163,11 +163,6 @@ namespace UnityEngine
 
         public Transform transform { get; internal set; }
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         /// <summary>
         /// In the world: not destroyed and not part of a prefab.
         /// </summary>
