@@ -19,7 +19,6 @@ namespace DG.Tweening
 
     public class Tween
     {
-        internal object m_Target;
         internal TweenCallback m_OnComplete;
     }
 
@@ -114,9 +113,11 @@ namespace DG.Tweening
             return t;
         }
 
+        /// <summary>
+        /// Nothing kills tweens by target here, so the target is not kept.
+        /// </summary>
         public static T SetTarget<T>(this T t, object target) where T : Tween
         {
-            t.m_Target = target;
             return t;
         }
     }
