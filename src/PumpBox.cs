@@ -35,6 +35,7 @@ public class PumpBox : MonoBehaviour {
     {
         if (One == true)
         {
+            One = false;
             this.gameObject.transform.localScale = Vector3.one * 1.3f;
             Do = 1;
 

@@ -38,15 +38,12 @@ public class csInGameUIManager : csUIManagerBase
 	/// </summary>
 	public void ShowBuff(BufferType type, float waittime)
 	{
-		if (waittime > 0)
+		if (m_CurrentBuff != null)
 		{
-			if (m_CurrentBuff != null)
+			m_CurrentBuff.enabled = false;
+			if (m_WaitToHideBuff != null)
 			{
-				m_CurrentBuff.enabled = false;
-				if (m_WaitToHideBuff != null)
-				{
-					StopCoroutine(m_WaitToHideBuff);
-				}
+				StopCoroutine(m_WaitToHideBuff);
 			}
 		}
 
@@ -83,8 +80,7 @@ public class csInGameUIManager : csUIManagerBase
 	private IEnumerator HideBuff(float waittime)
 	{
 		yield return new WaitForSeconds(waittime);
-		// Hides whatever icon is current when the wait ends, which ShowBuff has already switched
-		// if it was called again.
+		// A later ShowBuff stops this wait, so the icon hidden is the one it was started for.
 		m_CurrentBuff.enabled = false;
 	}
 

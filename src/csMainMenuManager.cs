@@ -39,6 +39,7 @@ public class csMainMenuManager : MonoBehaviour
 	public Color[] MatColor ;
 
 	private Coroutine m_ShowLockedTip;
+	private int m_LockedTipIndex;
 
 
 	public Image m_ChineseUnselected;
@@ -275,12 +276,14 @@ public class csMainMenuManager : MonoBehaviour
 		int index = int.Parse(name.Replace("Room", string.Empty))-1;
 		if (m_Rooms[index].m_Locked)
 		{
-			// A new locked tap restarts the three-second timer rather than letting an older one
-			// hide the tip early.
+			// A new locked tap hides the earlier tip and restarts the three-second timer rather
+			// than letting an older one hide the tip early.
 			if (m_ShowLockedTip != null)
 			{
 				StopCoroutine(m_ShowLockedTip);
+				m_Rooms[m_LockedTipIndex].m_UnlockTip.alpha = 0;
 			}
+			m_LockedTipIndex = index;
 			m_Rooms[index].m_UnlockTip.alpha = 1;
 			m_ShowLockedTip = StartCoroutine(HideUnlcokTip(index));
 		}

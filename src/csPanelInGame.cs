@@ -109,6 +109,10 @@ public class csPanelInGame : csUIPanelBase
     /// </summary>
     public Text m_StateReadyText;
     /// <summary>
+    /// TextFlying runs in progress; a hit without a new prompt clears the text only when none is.
+    /// </summary>
+    private int m_TextFlying;
+    /// <summary>
     /// Direction of the low-HP blink: 0 fades the hurt image in, 1 fades it out.
     /// </summary>
     private int NoLoopPoint;
@@ -258,7 +262,7 @@ public class csPanelInGame : csUIPanelBase
             m_StateReadyText.text = xmLocalizationManager.Instance.GetTextNameById("100004");
             StartCoroutine(TextFlying(4));
         }
-        else
+        else if (m_TextFlying == 0)
         {
             m_StateReadyText.text = string.Empty;
         }
@@ -270,6 +274,7 @@ public class csPanelInGame : csUIPanelBase
     /// </summary>
     private IEnumerator TextFlying(int method)
     {
+        m_TextFlying++;
         float Timer1 = 0.3f;
         while (Timer1 > 0)
         {
@@ -307,6 +312,7 @@ public class csPanelInGame : csUIPanelBase
         {
             m_HitDots[method - 1].color = m_GetDotColor;
         }
+        m_TextFlying--;
     }
 
 

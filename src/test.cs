@@ -6,6 +6,10 @@ public class test : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Logs the name of the selectable to this Button's left, as an error.
-		Debug.LogError(GetComponent<Button>().FindSelectableOnLeft().name);
+		Selectable left = GetComponent<Button>().FindSelectableOnLeft();
+		if (left != null)
+		{
+			Debug.LogError(left.name);
+		}
 	}
 }

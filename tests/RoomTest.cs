@@ -95,6 +95,13 @@ public class RoomTest : GameTest
         Assert.Equal(1, box.localScale.x, 3);
         Do("wait 0.2");
         Assert.InRange(box.localScale.x, 0.44f, 0.5f);
+
+        // The box pops once: a second locked shot, once the diamond has flown past, throws no other.
+        Do("wait 1");
+        Assert.True(cursor.enabled);
+        Printed();
+        Do("tap");
+        Assert.DoesNotContain("BoxPop", Printed());
     }
 
     [Fact]
@@ -125,6 +132,7 @@ public class RoomTest : GameTest
         Player.m_PlayerState = PropState.HitDoubler;
         game.IncreaseHitPoint();
         Assert.Equal(7, csUserData.m_ThisLevelTempHit);
+        Assert.Equal("Hit Doubler ready", Panel.m_StateReadyText.text);
         game.DecreaseHitPoint();
         Assert.Equal("6\nHIT", Panel.m_HitText.text);
         game.IncreaseHitPoint();
@@ -301,11 +309,20 @@ public class RoomTest : GameTest
         {
             csGameManager.Instance.IncreaseScore();
         }
+        // Dying during a power-up swaps its buff for the Badly one, which outlasts the power-up's wait.
+        for (int i = 0; i < 5; i++)
+        {
+            csGameManager.Instance.IncreaseHitPoint();
+        }
+        Do("swipe down");
+        Assert.True(csInGameUIManager.Instance.m_SkillGreedyBuff.enabled);
+        HP = 5;
         string printed = WaitFor(() => Player.m_IsDead);
+        Assert.False(csInGameUIManager.Instance.m_SkillGreedyBuff.enabled);
         Assert.Contains("[sound] GameOver", printed);
         Assert.Contains("[analytics] mission failed Room2", printed);
         Assert.Equal("0%", Panel.m_HPValueText.text);
-        Assert.Equal(1000, csUserData.GetThisLevelScore("Room2"));
+        Assert.Equal(3000, csUserData.GetThisLevelScore("Room2"));
         Assert.Equal(GameState.GameResult, csGameSettings.m_CurrentGameState);
         Assert.Equal(2, Player.gameObject.layer);
 
@@ -315,6 +332,8 @@ public class RoomTest : GameTest
         Assert.Equal(1, over.m_OpenState);
         Do("wait 1");
         Assert.Equal(1, Count(Printed(), "[sound] PanelOpen"));
+        Do("wait 7");
+        Assert.True(csInGameUIManager.Instance.m_BadlyBuff.enabled);
 
         Do("gaze Restart", "tap", "wait 1.1");
         Assert.Equal("Room2", Scene);
