@@ -128,7 +128,7 @@ public class csGameManager : MonoBehaviour
         SetScore(csUserData.m_ThisLevelTempScore);
     }
 
-    public void DecreaseScore(int decreasse)
+    public void DecreaseScore(int decrease)
     {
         // if player does not has invincible state
         if (m_Player.m_PlayerState.Equals(PropState.Invincible))
@@ -137,9 +137,9 @@ public class csGameManager : MonoBehaviour
         }
 
         // Losses floor at zero: a score of 150 minus 200 gives 0.
-        if (csUserData.m_ThisLevelTempScore >= decreasse)
+        if (csUserData.m_ThisLevelTempScore >= decrease)
         {
-            csUserData.m_ThisLevelTempScore -= decreasse;
+            csUserData.m_ThisLevelTempScore -= decrease;
         } else
         {
             csUserData.m_ThisLevelTempScore = 0;

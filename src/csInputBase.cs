@@ -81,7 +81,7 @@ public class csInputBase : MonoBehaviour
     /// <summary>
     /// Reports a down swipe.
     /// </summary>
-    public bool DonwSwipe
+    public bool DownSwipe
     {
         get { return downswipe; }
     }

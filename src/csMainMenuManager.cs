@@ -285,7 +285,7 @@ public class csMainMenuManager : MonoBehaviour
 			}
 			m_LockedTipIndex = index;
 			m_Rooms[index].m_UnlockTip.alpha = 1;
-			m_ShowLockedTip = StartCoroutine(HideUnlcokTip(index));
+			m_ShowLockedTip = StartCoroutine(HideUnlockTip(index));
 		}
 		else
 		{
@@ -302,7 +302,7 @@ public class csMainMenuManager : MonoBehaviour
 		}
 	}
 
-	private IEnumerator HideUnlcokTip(int index)
+	private IEnumerator HideUnlockTip(int index)
 	{
 		yield return new WaitForSeconds(3);
 		m_Rooms[index].m_UnlockTip.alpha = 0;

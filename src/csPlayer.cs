@@ -93,7 +93,7 @@ public class csPlayer : MonoBehaviour
                     Invoke("DestroyPreRay", 0.1f);
                 }
             }
-            else if ((csInputBase.Instance.DonwSwipe || Input.GetKeyDown(KeyCode.JoystickButton4)) && m_PlayerCanUseHit)
+            else if ((csInputBase.Instance.DownSwipe || Input.GetKeyDown(KeyCode.JoystickButton4)) && m_PlayerCanUseHit)
             {
                 if (csGameManager.Instance.m_ThisLevelName == "Room1")
                 {

@@ -122,9 +122,9 @@ public class csUserData : MonoBehaviour
     /// <summary>
     /// 设置当前的语言
     /// </summary>
-    /// <param name="languae"></param>
-    public static void SetUserLanguage(LanguageType languae)
+    /// <param name="language"></param>
+    public static void SetUserLanguage(LanguageType language)
     {
-        PlayerPrefs.SetInt("UserLanguage", (int)languae);
+        PlayerPrefs.SetInt("UserLanguage", (int)language);
     }
 }

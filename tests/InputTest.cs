@@ -51,7 +51,7 @@ public class InputTest : GameTest
         Touch(Vector3.zero, new Vector3(26, 0, 0), 0.1f);
         Assert.True(m_Input.RightSwipe);
         Touch(new Vector3(0, 26, 0), Vector3.zero, 0.1f);
-        Assert.True(m_Input.DonwSwipe);
+        Assert.True(m_Input.DownSwipe);
         Touch(Vector3.zero, new Vector3(0, 26, 0), 0.1f);
         Assert.True(m_Input.UpSwipe);
 
