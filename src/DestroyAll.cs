@@ -9,7 +9,7 @@ public class DestroyAll : MonoBehaviour {
 	/// <summary>
 	/// Zero means no distance check is pending.
 	/// </summary>
-	int Rest;
+	int Searching;
 	void Awake ()
 	{
 		if(Cam_Object == null)
@@ -29,14 +29,14 @@ public class DestroyAll : MonoBehaviour {
 		}
 		else
 		{
-			Rest = 0;
+			Searching = 0;
 		}
 	}
 	void Update()
 	{
-		if(Rest == 0)
+		if(Searching == 0)
 		{
-			Rest = 1;
+			Searching = 1;
 			StartCoroutine(Search());
 		}
 	}

@@ -6,7 +6,7 @@ public class PumpBox : MonoBehaviour {
     public Vector3 ScaleEnd;
     public float speedScale;
     public float speedParticle;
-    int Do;
+    int Shrinking;
     public Vector3 AddForce;
     public Vector3 AddRotation;
     public AudioClip Sound;
@@ -14,7 +14,7 @@ public class PumpBox : MonoBehaviour {
     public GameObject GoodDia;
     public GameObject BadDia;
     public Vector3 ObjForce;
-    bool One = true;
+    bool CanPop = true;
     void Awake()
     {
         // Overrides the Inspector value; a 0.02 s delta gives 0.06 per physics step.
@@ -23,21 +23,21 @@ public class PumpBox : MonoBehaviour {
     }
 
 	void OnMouseDown() {
-        Doing();
+        Pop();
 	}
 
     public void OnRayCast()
     {
-        Doing();
+        Pop();
     }
 
-    void Doing()
+    void Pop()
     {
-        if (One == true)
+        if (CanPop == true)
         {
-            One = false;
+            CanPop = false;
             this.gameObject.transform.localScale = Vector3.one * 1.3f;
-            Do = 1;
+            Shrinking = 1;
 
             if (this.gameObject.GetComponent<Animation>())
             {
@@ -67,7 +67,7 @@ public class PumpBox : MonoBehaviour {
     }
 
 	void FixedUpdate () {
-	if (Do == 1)
+	if (Shrinking == 1)
     {
         // Only x is tested, so shrinking can stop up to one step below ScaleEnd.
         if (this.gameObject.transform.localScale.x > ScaleEnd.x)

@@ -115,7 +115,7 @@ public class csPanelInGame : csUIPanelBase
     /// <summary>
     /// Direction of the low-HP blink: 0 fades the hurt image in, 1 fades it out.
     /// </summary>
-    private int NoLoopPoint;
+    private int m_HurtBlinkState;
     /// <summary>
     /// Last progress value shown; lets UpdateProcessInfo skip rewriting the text when nothing
     /// changed.
@@ -213,7 +213,7 @@ public class csPanelInGame : csUIPanelBase
     public void UpdateHit(int Hit)
     {
         // Integer division gives the number of full five-hit steps, e.g. 13 hits lights 2 dots.
-        int temp = Hit / 5;
+        int steps = Hit / 5;
         m_HitText.text = Hit.ToString() + "\nHIT";
         // The ring fills fully at 20 hits, e.g. 8 hits gives 0.4.
         m_HitCircleImg.fillAmount = Mathf.Clamp(Hit / 20f, 0, 1);
@@ -222,7 +222,7 @@ public class csPanelInGame : csUIPanelBase
 
         for (int i = 0; i < 4; i++)
         {
-            if (i < temp)
+            if (i < steps)
             {
                 m_HitDots[i].color = m_GetDotColor;
             }
@@ -272,7 +272,7 @@ public class csPanelInGame : csUIPanelBase
     /// Three phases: fade in while rising to 60 over 0.3 s, drift to 80 over 1 s, then shrink to
     /// zero while moving to (115,168) over 0.3 s.
     /// </summary>
-    private IEnumerator TextFlying(int method)
+    private IEnumerator TextFlying(int step)
     {
         m_TextFlying++;
         float Timer1 = 0.3f;
@@ -286,31 +286,31 @@ public class csPanelInGame : csUIPanelBase
             yield return null;
         }
 
-        float Timer3 = 1f;
-        while (Timer3 > 0)
-        {
-            Timer3 -= Time.deltaTime;
-
-            m_StateReadyText.transform.localPosition = Vector3.Lerp(Vector3.up * 80, Vector3.up * 60, Timer3 / 1f);
-
-            yield return null;
-        }
-
-        float Timer2 = 0.3f;
+        float Timer2 = 1f;
         while (Timer2 > 0)
         {
             Timer2 -= Time.deltaTime;
 
-            m_StateReadyText.transform.localPosition = Vector3.Lerp(new Vector3(115, 168, 0), Vector3.up * 80, Timer2 / 0.3f);
-            m_StateReadyText.transform.localScale = Vector3.Lerp(Vector3.zero, Vector3.one, Timer2 / 0.3f);
+            m_StateReadyText.transform.localPosition = Vector3.Lerp(Vector3.up * 80, Vector3.up * 60, Timer2 / 1f);
+
+            yield return null;
+        }
+
+        float Timer3 = 0.3f;
+        while (Timer3 > 0)
+        {
+            Timer3 -= Time.deltaTime;
+
+            m_StateReadyText.transform.localPosition = Vector3.Lerp(new Vector3(115, 168, 0), Vector3.up * 80, Timer3 / 0.3f);
+            m_StateReadyText.transform.localScale = Vector3.Lerp(Vector3.zero, Vector3.one, Timer3 / 0.3f);
 
             yield return null;
         }
         // Relights the reached dot after the flight, if the hit count still meets the threshold;
-        // method 2 checks 10 hits and lights dot 1.
-        if (csUserData.m_ThisLevelTempHit >= method * 5)
+        // step 2 checks 10 hits and lights dot 1.
+        if (csUserData.m_ThisLevelTempHit >= step * 5)
         {
-            m_HitDots[method - 1].color = m_GetDotColor;
+            m_HitDots[step - 1].color = m_GetDotColor;
         }
         m_TextFlying--;
     }
@@ -381,7 +381,7 @@ public class csPanelInGame : csUIPanelBase
             {
                 m_HPGetHurtImg.gameObject.SetActive(true);
             }
-            if (NoLoopPoint == 0)
+            if (m_HurtBlinkState == 0)
             {
                 if (m_HPGetHurtImg.color.a < 1)
                 {
@@ -389,10 +389,10 @@ public class csPanelInGame : csUIPanelBase
                 }
                 else
                 {
-                    NoLoopPoint = 1;
+                    m_HurtBlinkState = 1;
                 }
             }
-            if (NoLoopPoint == 1)
+            if (m_HurtBlinkState == 1)
             {
                 if (m_HPGetHurtImg.color.a > 0)
                 {
@@ -400,7 +400,7 @@ public class csPanelInGame : csUIPanelBase
                 }
                 else
                 {
-                    NoLoopPoint = 0;
+                    m_HurtBlinkState = 0;
                 }
             }
         }

@@ -283,11 +283,11 @@ public class csPlayer : MonoBehaviour
                 }
 
                 //刷新进度
-                int temp = (int)(100 - ((EndDistance - m_ThisT.position.z - ResetFloatAdd) * 100 / EndDistance));
-                if (temp < 0) temp = 0;
-                else if (temp >= 100) temp = 100;
+                int process = (int)(100 - ((EndDistance - m_ThisT.position.z - ResetFloatAdd) * 100 / EndDistance));
+                if (process < 0) process = 0;
+                else if (process >= 100) process = 100;
 
-                csInGameUIManager.Instance.m_InGameUIScripts.UpdateProcessInfo(temp);
+                csInGameUIManager.Instance.m_InGameUIScripts.UpdateProcessInfo(process);
             }
         }
         else
@@ -498,13 +498,13 @@ public class csPlayer : MonoBehaviour
     /// resets the state to None; when cut short by Break, it leaves the state to the newer
     /// power-up.
     /// </summary>
-    protected IEnumerator StartProp(PropState m_State)
+    protected IEnumerator StartProp(PropState state)
     {
         // Waiting one physics step lets a previous StartProp see Break and clear it before this
         // loop starts checking it.
         yield return new WaitForFixedUpdate();
         float Timer = 0;
-        switch (m_State)
+        switch (state)
         {
             case PropState.None:
                 Debug.LogError("Start a None Prop State! Bug!");
