@@ -242,11 +242,6 @@ public class csGearVRInput : csInputBase
 
                 float delta = Time.realtimeSinceStartup - initialDownTime;
 
-                if (delta > shortPressDelay)
-                {
-                    float percentLongPressed = (delta - shortPressDelay) / (longPressDelay - shortPressDelay);
-                }
-
                 if (delta > longPressDelay)
                 {
                     return ResetAndSendAction(eBackButtonAction.LONG_PRESS);

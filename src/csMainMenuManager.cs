@@ -206,9 +206,8 @@ public class csMainMenuManager : MonoBehaviour
 	{
 		for (int i = 0; i < m_Rooms.Length; i++)
 		{
-			bool locked = true;
 			// Room keys are 1-based: m_Rooms[0] holds "Room1".
-			locked = csUserData.LevelLocked("Room" + (i + 1));
+			bool locked = csUserData.LevelLocked("Room" + (i + 1));
 			int score = csUserData.GetThisLevelScore("Room" + (i + 1));
 			int rating = csUserData.GetThisLevelRating("Room" + (i + 1));
 

@@ -173,7 +173,7 @@ public class csPanelInGame : csUIPanelBase
         // give infinity or NaN before the clamp.
         m_ScoreCircleImg.fillAmount = Mathf.Clamp(Score / csGameManager.Instance.m_PerfectScore, 0, 1);
         // Pop effect: jump to 1.4x, then tween back to 1 over 0.2 s.
-        m_ScoreBGT.transform.localScale = new Vector3(1.4f, 1.4f, 1.4f);
+        m_ScoreBGT.localScale = new Vector3(1.4f, 1.4f, 1.4f);
         m_ScoreBGT.DOScale(1, 0.2f);
 
         for (int i = 0; i < 3; i++)
@@ -341,13 +341,13 @@ public class csPanelInGame : csUIPanelBase
     {
         // Turns the needle back at 30 degrees per second until within 1 degree of zero, then snaps
         // it exactly to zero.
-        while (Mathf.Abs(Mathf.DeltaAngle(T.transform.localEulerAngles.z, 0)) > 1)
+        while (Mathf.Abs(Mathf.DeltaAngle(T.localEulerAngles.z, 0)) > 1)
         {
             T.Rotate(new Vector3(0, 0, Time.deltaTime * -30));
             yield return null;
         }
 
-        T.transform.localEulerAngles = new Vector3(0, 0, 0);
+        T.localEulerAngles = Vector3.zero;
     }
 
     /// <summary>

@@ -77,7 +77,7 @@ public class csUserData : MonoBehaviour
         }
         else
         {
-            return PlayerPrefs.GetInt(levelname + "Locked", 0) == 0 ? true : false;
+            return PlayerPrefs.GetInt(levelname + "Locked", 0) == 0;
         }
     }
 
