@@ -73,7 +73,7 @@ public class PumpBox : MonoBehaviour {
         if (this.gameObject.transform.localScale.x > ScaleEnd.x)
         {
            
-            this.gameObject.transform.localScale -= new Vector3(1, 1, 1) * speedScale;
+            this.gameObject.transform.localScale -= Vector3.one * speedScale;
         }
     }
 	}

@@ -53,7 +53,7 @@ public class csTips : MonoBehaviour
             }
             else
             {
-                m_Tips.color = new Color(1, 1, 1, 1);
+                m_Tips.color = Color.white;
                 m_TipState = 2;
                 m_TempTime = 1;
             }
