@@ -4,7 +4,7 @@ using Xunit;
 public class AnalyticsTest : GameTest
 {
     [Fact]
-    public void J18_SessionsFollowFocusAndQuitAndRoomsBeginMissions()
+    public void SessionsFollowFocusAndQuitAndRoomsBeginMissions()
     {
         Start();
         string printed = Printed();

@@ -36,7 +36,7 @@ public class InputTest : GameTest
     }
 
     [Fact]
-    public void J17_TapsSwipesAndDragsFollowTheirThresholds()
+    public void TapsSwipesAndDragsFollowTheirThresholds()
     {
         Touch(Vector3.zero, new Vector3(24, 0, 0), 0.48f);
         Assert.True(m_Input.SingleTap);
@@ -75,7 +75,7 @@ public class InputTest : GameTest
     }
 
     [Fact]
-    public void J17_BackIsAShortPressOver025SecondsAndTheGlobalMenuOver075()
+    public void BackIsAShortPressOver025SecondsAndTheGlobalMenuOver075()
     {
         Printed();
         Back(0.3f);

@@ -5,7 +5,7 @@ using Xunit;
 public class MenuTest : GameTest
 {
     [Fact]
-    public void J1_SplashFadesTheLogoThenLoadsTheMenu()
+    public void SplashFadesTheLogoThenLoadsTheMenu()
     {
         Start();
         Do("wait 1");
@@ -20,7 +20,7 @@ public class MenuTest : GameTest
     }
 
     [Fact]
-    public void J2_IntroFadesInBlinksTheTipAndUnlocksBrowsingAfterATap()
+    public void IntroFadesInBlinksTheTipAndUnlocksBrowsingAfterATap()
     {
         Start("MainMenu");
         Do("wait 1.1");
@@ -52,7 +52,7 @@ public class MenuTest : GameTest
     }
 
     [Fact]
-    public void J3_BrowsingMovesScrollWaypointGemAndPlaysTheMoveSound()
+    public void BrowsingMovesScrollWaypointGemAndPlaysTheMoveSound()
     {
         csUserData.SetLastIntoLevel(3);
         StartMenu();
@@ -89,7 +89,7 @@ public class MenuTest : GameTest
     }
 
     [Fact]
-    public void J3_ChapterIndexStaysWithin1To10()
+    public void ChapterIndexStaysWithin1To10()
     {
         csUserData.SetLastIntoLevel(10);
         StartMenu();
@@ -106,7 +106,7 @@ public class MenuTest : GameTest
     }
 
     [Fact]
-    public void J4_LanguageChoiceSwitchesLogosMarksCardsAndTexts()
+    public void LanguageChoiceSwitchesLogosMarksCardsAndTexts()
     {
         System.Environment.SetEnvironmentVariable("LANG", "zh_CN.UTF-8");
         csUserData.SetThisLevelScore("Room1", 1200);
@@ -143,7 +143,7 @@ public class MenuTest : GameTest
     }
 
     [Fact]
-    public void J5_RoomCardsShowProgressLockedTipsAndEnterUnlockedRooms()
+    public void RoomCardsShowProgressLockedTipsAndEnterUnlockedRooms()
     {
         csUserData.SetThisLevelScore("Room1", 1200);
         csUserData.SetThisLevelRating("Room1", 2);
@@ -177,7 +177,7 @@ public class MenuTest : GameTest
     }
 
     [Fact]
-    public void J6_BackInTheMenuOpensTheQuitConfirmation()
+    public void BackInTheMenuOpensTheQuitConfirmation()
     {
         StartMenu();
         Printed();
@@ -186,7 +186,7 @@ public class MenuTest : GameTest
     }
 
     [Fact]
-    public void J7_GazeInTheMenuStoresTheButtonAndShowsTheCentreDot()
+    public void GazeInTheMenuStoresTheButtonAndShowsTheCentreDot()
     {
         StartMenu();
         SpriteRenderer dot = csMainMenuManager.Instance.m_CursorCenterPoint;

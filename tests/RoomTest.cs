@@ -16,7 +16,7 @@ public class RoomTest : GameTest
     }
 
     [Fact]
-    public void J8_FlightDrainsHPShowsProgressAndPassesTheSections()
+    public void FlightDrainsHPShowsProgressAndPassesTheSections()
     {
         StartRoom(2);
         Transform player = Player.transform;
@@ -68,7 +68,7 @@ public class RoomTest : GameTest
     }
 
     [Fact]
-    public void J9_ALockedTapShowsTheBeamAndMakesTheBoxThrowADiamond()
+    public void ALockedTapShowsTheBeamAndMakesTheBoxThrowADiamond()
     {
         StartRoom(2);
         SpriteRenderer cursor = csInGameUIManager.Instance.m_CursorRedPoint;
@@ -105,7 +105,7 @@ public class RoomTest : GameTest
     }
 
     [Fact]
-    public void J10_ScoreAndHitCallsUpdateThePanelAndFlyingTextRisesAndGoes()
+    public void ScoreAndHitCallsUpdateThePanelAndFlyingTextRisesAndGoes()
     {
         StartRoom(2);
         csGameManager game = csGameManager.Instance;
@@ -150,7 +150,7 @@ public class RoomTest : GameTest
     }
 
     [Fact]
-    public void J11_ASwipeDownSpendsHitsOnAPowerUpThatRunsTenSeconds()
+    public void ASwipeDownSpendsHitsOnAPowerUpThatRunsTenSeconds()
     {
         StartRoom(2);
         for (int i = 0; i < 7; i++)
@@ -176,7 +176,7 @@ public class RoomTest : GameTest
     }
 
     [Fact]
-    public void J12_AHazardHurtsOnceWithinTwoSeconds()
+    public void AHazardHurtsOnceWithinTwoSeconds()
     {
         StartRoom(2);
         for (int i = 0; i < 15; i++)
@@ -213,7 +213,7 @@ public class RoomTest : GameTest
     }
 
     [Fact]
-    public void J13_PauseStopsTimeAndResumesRestartsOrLeaves()
+    public void PauseStopsTimeAndResumesRestartsOrLeaves()
     {
         StartRoom(2);
         csPanelPause pause = Object.FindObjectsOfType<csPanelPause>()[0];
@@ -257,7 +257,7 @@ public class RoomTest : GameTest
     }
 
     [Fact]
-    public void J14_FinishStoresTheResultAndOpensTheSuccessPanelOnce()
+    public void FinishStoresTheResultAndOpensTheSuccessPanelOnce()
     {
         StartRoom(2);
         Do("wait 7");
@@ -299,7 +299,7 @@ public class RoomTest : GameTest
     }
 
     [Fact]
-    public void J15_LosingAllHPEndsTheRunOnTheGameOverPanel()
+    public void LosingAllHPEndsTheRunOnTheGameOverPanel()
     {
         StartRoom(2);
         Do("tap");

@@ -39,7 +39,7 @@ public class TutorialTest : GameTest
     }
 
     [Fact]
-    public void J16_Room1TeachesPointingShootingHitsAndEnergyInTurn()
+    public void Room1TeachesPointingShootingHitsAndEnergyInTurn()
     {
         StartRoom(1);
         Assert.False(Player.m_PlayerCanShoot || Player.m_PlayerCanUseHit);
