@@ -10,5 +10,5 @@ public class csGameSettings
     /// <summary>
     /// Starts at -1.
     /// </summary>
-    public static int showLogo = -1;
+    public static int m_LogoState = -1;
 }

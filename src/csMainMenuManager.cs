@@ -5,7 +5,7 @@ using DG.Tweening;
 using UnityEngine.UI;
 
 /// <summary>
-/// Main menu controller: showLogo -1 waits for a start tap, 0 while the logo animates, 1 when
+/// Main menu controller: m_LogoState -1 waits for a start tap, 0 while the logo animates, 1 when
 /// chapter browsing and room selection are live.
 /// </summary>
 public class csMainMenuManager : MonoBehaviour
@@ -78,7 +78,7 @@ public class csMainMenuManager : MonoBehaviour
 
 		csFadeManager.Instance.FadeIn(1, null);
 		//Logo mode is not first
-		if (csGameSettings.showLogo == 1)
+		if (csGameSettings.m_LogoState == 1)
 		{
 			m_Logo.enabled = false;
 			m_Center.enabled = false;
@@ -101,17 +101,17 @@ public class csMainMenuManager : MonoBehaviour
 		m_ControllImg.enabled = OVRInput.m_GamepadConnected;
 
 		//press start to move logo & center 
-		if (csGameSettings.showLogo == -1)
+		if (csGameSettings.m_LogoState == -1)
 		{
 			if (csInputBase.Instance.SingleTap || Input.GetKeyDown(KeyCode.JoystickButton0))
 			{
-				csGameSettings.showLogo = 0;
+				csGameSettings.m_LogoState = 0;
 				m_TipsTextMesh.SetActive(false);
 				// Setting 0 first keeps further taps from restarting the move while it runs.
 				StartCoroutine(MoveModels());
 			}
 		}
-		else if (csGameSettings.showLogo == 1)
+		else if (csGameSettings.m_LogoState == 1)
 		{
 			if (csInputBase.Instance.LeftSwipe || Input.GetKeyDown(KeyCode.JoystickButton4))
 			{
@@ -183,7 +183,7 @@ public class csMainMenuManager : MonoBehaviour
 		// Browsing input unlocks only after the 0.5 s + 5 s animation wait.
 		yield return new WaitForSeconds(5f);
 		//move finished
-		csGameSettings.showLogo = 1;
+		csGameSettings.m_LogoState = 1;
 	}
 
 	public void ShowCursorCenterPoint()

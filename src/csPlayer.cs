@@ -40,8 +40,8 @@ public class csPlayer : MonoBehaviour
     public float m_TutorialTempSpeed;
     public bool m_TutorialSpeedDown = false;
     public bool m_TutorialSpeedUp = false;
-    int m_FirstShoot = 0;
-    int m_UseHit = 0;
+    int m_ShootCount = 0;
+    int m_UseHitCount = 0;
     public csTutorialCheck m_ShootTutorialCheck;
     public csTutorialCheck m_UseHitTutorialCheck;
 
@@ -74,10 +74,10 @@ public class csPlayer : MonoBehaviour
                     //show fire effect
                     if (csGameManager.Instance.m_ThisLevelName == "Room1")
                     {
-                        m_FirstShoot += 1;
+                        m_ShootCount += 1;
                         // In Room1 the shoot tutorial step is hidden on the second locked shot,
                         // not the first.
-                        if (m_FirstShoot == 2)
+                        if (m_ShootCount == 2)
                         {
                             m_ShootTutorialCheck.m_Tutorials[1].m_TimeToHide = 0;
                         }
@@ -97,8 +97,8 @@ public class csPlayer : MonoBehaviour
             {
                 if (csGameManager.Instance.m_ThisLevelName == "Room1")
                 {
-                    m_UseHit += 1;
-                    if (m_UseHit == 1)
+                    m_UseHitCount += 1;
+                    if (m_UseHitCount == 1)
                     {
                         m_UseHitTutorialCheck.m_Tutorials[4].m_TimeToHide = 0;
                     }
@@ -466,7 +466,7 @@ public class csPlayer : MonoBehaviour
             csGameManager.Instance.SetHit(csUserData.m_ThisLevelTempHit);
             StartCoroutine(StartProp(m_PlayerState));
         }
-        else if (csGameManager.Instance.m_ThisLevelName == "Room1" && m_UseHit == 1)
+        else if (csGameManager.Instance.m_ThisLevelName == "Room1" && m_UseHitCount == 1)
         {
             csInGameAudioManager.Instance.PlayUseHitAudio();
 

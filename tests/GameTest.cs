@@ -19,7 +19,7 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         Engine.Reset();
-        csGameSettings.showLogo = -1;
+        csGameSettings.m_LogoState = -1;
         csGameSettings.m_CurrentGameState = GameState.MainMenu;
         csGameSettings.m_IsLoading = false;
         csGameSettings.m_CurrentMainMenuBtnName = string.Empty;

@@ -161,7 +161,7 @@ public class RulesTest : GameTest
     [Fact]
     public void AFadeOutWaitsForTheFadeInToComplete()
     {
-        csGameSettings.showLogo = 1;
+        csGameSettings.m_LogoState = 1;
         Start("MainMenu");
         Do("wait 0.2", "gaze Room1", "tap", "wait 1.5");
         Assert.Equal("MainMenu", Scene);
